@@ -7,6 +7,18 @@ namespace Obravel.Protocol.Http.Interfaces
     /// </summary>
     public interface ISessionPersistence
     {
+        long UserAppX { get; set; }
+        string UserAppAccessToken { get; set; }
+        string UserAppTokenType { get; set; }
+        long UserAppTokenExpires { get; set; }
+        string AcceptLanguage { get; set; }
+        long UserId { get; set; }
+        string FirstName { get; set; }
+        string LastName { get; set; }
+        byte CurrentLoginProvider { get; set; }
+        string CurrentProviderKey { get; set; }
+        byte LoginProviders { get; set; }
+
         void GetRequestRequiredHeaderValues(HashSet<string> requestRequiredHeader, Dictionary<string, string> headerValues);
     }
 }

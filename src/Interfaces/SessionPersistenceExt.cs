@@ -21,9 +21,7 @@ namespace Obravel.Protocol.Http.Interfaces
 		{
 			sessionPersistence.UserAppAccessToken = accessToken;
 			sessionPersistence.UserAppTokenType = tokenType;
-			// Stores the raw seconds count, not a point in time, which IsTokenExpired then
-			// compares against CustomDate.Now.
-			sessionPersistence.UserAppTokenExpires = expiresSeconds;
+			sessionPersistence.UserAppTokenExpires = CustomDate.Now + expiresSeconds;
 			sessionPersistence.UserId = userId;
 			sessionPersistence.FirstName = firstName;
 			sessionPersistence.LastName = lastName;

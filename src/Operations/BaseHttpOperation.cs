@@ -7,6 +7,7 @@ using Obravel.Protocol.Http.Enums;
 using Obravel.Protocol.Http.Helpers;
 using Obravel.Protocol.Http.RequestAndResponse;
 using Obravel.Protocol.RequestAndResponse;
+using CustomHttpOperationResponse = Obravel.Protocol.Http.RequestAndResponse.CustomHttpOperationResponse;
 
 namespace Obravel.Protocol.Http.Operations
 {
