@@ -74,18 +74,18 @@ namespace Obravel.Protocol.Http.Helpers
 		{
 			// Key 1 holds the response object; GetResponseFromParameters reads the same key, so
 			// the two must stay in step.
-			AddTo(dataContract, 1);
+			AddTo(dataContract, Constants.ResponseParamKey);
 		}
 
 		public void AddToParameters<T>(T dataContract)
-			where T : Obravel.ByteParser.Types.IBaseDTO
+			where T : IBaseDTO
 		{
 			// Key 0 holds the changed-data object, read back by GetChangedFromParameters.
-			AddTo(dataContract, 0);
+			AddTo(dataContract, Constants.ChangedPropertiesDTOParamKey);
 		}
 
 		private void AddTo<T>(T dataContract, byte key)
-			where T : Obravel.ByteParser.Types.IBaseDTO
+			where T : IBaseDTO
 		{
 			// A null object is skipped silently and leaves Parameters untouched.
 			if (dataContract == null)
@@ -105,17 +105,17 @@ namespace Obravel.Protocol.Http.Helpers
 		public T GetResponseFromParameters<T>()
 			where T : IBaseResponse
 		{
-			return GetFromParameters<T>(1);
+			return GetFromParameters<T>(Constants.ResponseParamKey);
 		}
 
 		public T GetChangedFromParameters<T>()
-			where T : Obravel.ByteParser.Types.IBaseDTO
+			where T : IBaseDTO
 		{
-			return GetFromParameters<T>(0);
+			return GetFromParameters<T>(Constants.ChangedPropertiesDTOParamKey);
 		}
 
 		private T GetFromParameters<T>(byte key)
-			where T : Obravel.ByteParser.Types.IBaseDTO
+			where T : IBaseDTO
 		{
 			List<byte> bytes;
 			byte[] datagram;
