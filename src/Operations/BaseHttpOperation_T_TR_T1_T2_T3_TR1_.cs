@@ -93,7 +93,7 @@ namespace Obravel.Protocol.Http.Operations
             IBaseRequest request, IPeer peer, out IBaseDTO changePropertiesDTO)
         {
             TR1 changedProperties;
-            var response = OnRequestHandler(((T)request), peer, out changedProperties);
+            var response = OnRequestHandler((T)request, peer, out changedProperties);
 
             changePropertiesDTO = changedProperties;
             return response;
@@ -101,12 +101,12 @@ namespace Obravel.Protocol.Http.Operations
 
         protected override async Task<Tuple<IBaseResponse, IBaseDTO>> RequestHandlerAsync(IBaseRequest request, IPeer peer)
         {
-            return ConvertTuple(await OnRequestAsyncHandler(((T)request), peer));
+            return ConvertTuple(await OnRequestAsyncHandler((T)request, peer));
         }
 
-        private static Tuple<IBaseResponse, IBaseDTO> ConvertTuple(Tuple<TR, TR1> onRequestAsyncHandler)
+        private static Tuple<IBaseResponse, IBaseDTO> ConvertTuple(Tuple<TR, TR1> handlerResult)
         {
-            return new Tuple<IBaseResponse, IBaseDTO>(onRequestAsyncHandler.Item1, onRequestAsyncHandler.Item2);
+            return new Tuple<IBaseResponse, IBaseDTO>(handlerResult.Item1, handlerResult.Item2);
         }
     }
 }

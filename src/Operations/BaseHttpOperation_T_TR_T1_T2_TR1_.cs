@@ -45,8 +45,7 @@ namespace Obravel.Protocol.Http.Operations
 
 		protected override IOperationResponse ResponseInstance()
 		{
-			var operation = new CustomHttpOperationResponse();
-			return operation;
+			return new CustomHttpOperationResponse();
 		}
 
 		protected override IBaseDTO DefaultChangedProperties()
@@ -57,11 +56,11 @@ namespace Obravel.Protocol.Http.Operations
 
 		protected override IBaseResponse RequestHandler(IBaseRequest request, IPeer peer, out IBaseDTO changePropertiesDTO)
 		{
-			TR1 changePropertiesDTO1;
+			TR1 changedProperties;
 			// Throws NullReferenceException when no handler is assigned, and InvalidCastException
 			// when the request is not a T.
-			var resp =  OnRequestHandler((T) request, peer, out changePropertiesDTO1);
-			changePropertiesDTO = changePropertiesDTO1;
+			var resp = OnRequestHandler((T) request, peer, out changedProperties);
+			changePropertiesDTO = changedProperties;
 
 			return resp;
 		}
@@ -73,9 +72,9 @@ namespace Obravel.Protocol.Http.Operations
 			return ConvertTuple(await OnRequestAsyncHandler((T)request, peer));
 		}
 
-		private static Tuple<IBaseResponse, IBaseDTO> ConvertTuple(Tuple<TR, TR1> onRequestAsyncHandler)
+		private static Tuple<IBaseResponse, IBaseDTO> ConvertTuple(Tuple<TR, TR1> handlerResult)
 		{
-			return new Tuple<IBaseResponse, IBaseDTO>(onRequestAsyncHandler.Item1, onRequestAsyncHandler.Item2);
+			return new Tuple<IBaseResponse, IBaseDTO>(handlerResult.Item1, handlerResult.Item2);
 		}
 	}
 }
