@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Obravel.Protocol.Http.Interfaces
 {
-    /// <summary>
-    /// Fills headerValues with values for the requested header names.
-    /// </summary>
     public interface ISessionPersistence
     {
         long UserAppX { get; set; }
@@ -19,6 +16,9 @@ namespace Obravel.Protocol.Http.Interfaces
         string CurrentProviderKey { get; set; }
         byte LoginProviders { get; set; }
 
+        /// <summary>
+        /// Fills headerValues with values for the requested header names.
+        /// </summary>
         void GetRequestRequiredHeaderValues(HashSet<string> requestRequiredHeader, Dictionary<string, string> headerValues);
     }
 }

@@ -38,7 +38,7 @@ namespace Obravel.Protocol.Http.RequestAndResponse
         {
         }
 
-        #region Overrides of CustomOperation
+        #region Overrides of CustomHttpOperation
 
         /// <summary>
         /// Order 0 and required: an event without a code fails deserialization.

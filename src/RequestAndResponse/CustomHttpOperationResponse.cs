@@ -44,7 +44,7 @@ namespace Obravel.Protocol.Http.RequestAndResponse
         {
         }
 
-        #region Overrides of CustomOperationResponse
+        #region Overrides of CustomHttpOperation
 
         [DataMember(Order = 0, IsRequired = true)]
         public override byte OperationCode { get; set; }
